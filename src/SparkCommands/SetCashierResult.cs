@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace ZenneLia.Spark.Plugin.SparkCommands
+{
+    [XmlRoot(ElementName = "SetCashier")]
+    public class SetCashierResult : CommandResultBase
+    {
+    }
+}
