@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using ZenneLia.Spark.Plugin.Enums;
 using ZenneLia.Spark.Plugin.Exceptions.SparkService;
 using ZenneLia.Spark.Plugin.Extensions;
-using ZenneLia.Spark.Plugin.Settings;
 using ZenneLia.Spark.Plugin.SparkCommands;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Device;
