@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using Resto.Front.Api.Data.Device.Settings;
+using Resto.Front.Api.Devices;
+using Resto.Front.Api.UI;
+
+namespace ZenneLia.Spark.Plugin.Tests
+{
+    /// <summary>The front's part: makes devices as the front does and answers its dialogs.</summary>
+    internal sealed class Front : IViewManager
+    {
+        private static int _nextPort = 30000;
+
+        public Func<string, bool> Answer = message => false;
+
+        public string LastPopup;
+
+        public bool ShowYesNoPopup(string title, string message)
+        {
+            LastPopup = message;
+            return Answer(message);
+        }
+
+        /// <summary>Default settings of the factory, each setting a copy, with a register of its own (a new port).</summary>
+        public static CashRegisterSettings Settings()
+        {
+            var settings = (CashRegisterSettings)new Spark130CashRegisterFactory().DefaultDeviceSettings;
+            settings.Settings = settings.Settings.Select(Copy).ToList();
+            return Set(settings, nameof(Spark130Settings.SparkServicePort), _nextPort++);
+        }
+
+        public static CashRegisterSettings Set(CashRegisterSettings settings, string name, object value)
+        {
+            var setting = settings.Settings.First(s => s.Name == name);
+            setting.GetType().GetProperty("Value").SetValue(setting, Convert.ChangeType(value, setting.GetType().GetProperty("Value").PropertyType));
+            return settings;
+        }
+
+        public static ICashRegister Start(CashRegisterSettings settings = null)
+        {
+            var register = new Spark130CashRegisterFactory().Create(Guid.NewGuid(), settings ?? Settings());
+            register.Start();
+            return register;
+        }
+
+        /// <summary>Runs the action and returns what was logged meanwhile.</summary>
+        public static string Log(Action action)
+        {
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return log.ToString();
+        }
+
+        private static DeviceSetting Copy(DeviceSetting setting) =>
+            (DeviceSetting)typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(setting, null);
+    }
+}
