@@ -89,6 +89,26 @@ namespace ZenneLia.Spark.Plugin
 		};
 
 		/// <summary>
+		/// Настройка использования заглушки вместо SparkService.
+		/// </summary>
+		public static readonly DeviceBooleanSetting UseDummySparkServiceSetting = new DeviceBooleanSetting
+		{
+			Name = nameof(UseDummySparkService),
+			Value = false,
+			Label = "Использовать заглушку вместо SparkService"
+		};
+
+		/// <summary>
+		/// Настройка отключения печати.
+		/// </summary>
+		public static readonly DeviceBooleanSetting DoNotPrintSetting = new DeviceBooleanSetting
+		{
+			Name = nameof(DoNotPrint),
+			Value = false,
+			Label = "Не печатать документы"
+		};
+
+		/// <summary>
 		/// Конструктор.
 		/// </summary>
 		/// <param name="settings">Настройки регистратора.</param>

@@ -368,7 +368,7 @@ namespace ZenneLia.Spark.Plugin
 
                     if (result.Kktrc != 0)
                     {
-                        throw new KktRcErrorException(((ReturnCode)result.Kktrc).GetMessage(), result, sb.ToString());
+                        throw new KktRcErrorException(((KktReturnCode)result.Kktrc).GetMessage(), result, sb.ToString());
                     }
 
                     if (result.Rc != 0)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Resto.Front.Api.Data.Device.Settings;
+using Resto.Front.Api.Data.Device.Tasks;
 using Resto.Front.Api.Devices;
 using Resto.Front.Api.UI;
 
@@ -10,6 +11,8 @@ namespace ZenneLia.Spark.Plugin.Tests
     /// <summary>The front's part: makes devices as the front does and answers its dialogs.</summary>
     internal sealed class Front : IViewManager
     {
+        public const string Cashier = "Иванова А.";
+
         private static int _nextPort = 30000;
 
         public Func<string, bool> Answer = message => false;
@@ -42,6 +45,17 @@ namespace ZenneLia.Spark.Plugin.Tests
             var register = new Spark130CashRegisterFactory().Create(Guid.NewGuid(), settings ?? Settings());
             register.Start();
             return register;
+        }
+
+        public static ChequeSale Sale(string name, decimal price, decimal amount, decimal sum) =>
+            new ChequeSale { Name = name, Price = price, Amount = amount, Sum = sum, ItemCategory = "1" };
+
+        public static ChequeTask Cheque(decimal cash, decimal card, params ChequeSale[] sales)
+        {
+            var task = new ChequeTask { CashierName = Cashier, CashPayment = cash, ResultSum = cash + card };
+            task.Sales.AddRange(sales);
+            if (card != 0) task.CardPayments.Add(new ChequeCardPayment { Sum = card });
+            return task;
         }
 
         /// <summary>Runs the action and returns what was logged meanwhile.</summary>

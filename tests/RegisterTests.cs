@@ -23,5 +23,21 @@ namespace ZenneLia.Spark.Plugin.Tests
             Assert.Equal(error.Message, failed.GetDeviceInfo().Comment);
             Assert.Contains("SparkService не запущена", error.Message);
         }
+
+        [Fact]
+        public void J4_DummyModeAnswersWithoutTheRegister()
+        {
+            var settings = Front.Set(Front.Settings(), nameof(Spark130Settings.UseDummySparkService), true);
+            Front.Set(settings, nameof(Spark130Settings.SparkServicePort), 0);
+            var log = Front.Log(() =>
+            {
+                var device = Front.Start(settings);
+                device.DoOpenSession(Front.Cashier, null, new Front());
+                Assert.Equal(0, device.GetCashRegisterData().Session);
+                Assert.Equal("Работает", device.GetDeviceInfo().Comment);
+            });
+            Assert.Contains("SparkDummyService: OpenShift", log);
+            Assert.DoesNotContain("SparkService: –>", log);
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace ZenneLia.Spark.Plugin.Extensions
 {
     internal static class ReturnCodeExtension
     {
-        public static string GetMessage(this ReturnCode code)
+        public static string GetMessage(this Enum code)
         {
             var memInfo = code.GetType().GetMember(code.ToString());
             if (memInfo?.Length > 0)
