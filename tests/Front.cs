@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using Resto.Front.Api;
 using Resto.Front.Api.Data.Device.Settings;
+using Resto.Front.Api.Data.Security;
 using Resto.Front.Api.Data.Device.Tasks;
 using Resto.Front.Api.Devices;
 using Resto.Front.Api.UI;
@@ -9,8 +11,10 @@ using Resto.Front.Api.UI;
 namespace ZenneLia.Spark.Plugin.Tests
 {
     /// <summary>The front's part: makes devices as the front does and answers its dialogs.</summary>
-    internal sealed class Front : IViewManager
+    internal sealed class Front : IViewManager, IUser
     {
+        public Guid Id { get; } = Guid.NewGuid();
+
         public const string Cashier = "Иванова А.";
 
         private static int _nextPort = 30000;
@@ -58,6 +62,14 @@ namespace ZenneLia.Spark.Plugin.Tests
             return task;
         }
 
+        /// <summary>A started register with an open shift.</summary>
+        public static ICashRegister Open(CashRegisterSettings settings = null)
+        {
+            var register = Start(settings);
+            register.DoOpenSession(Cashier, null, new Front());
+            return register;
+        }
+
         /// <summary>Runs the action and returns what was logged meanwhile.</summary>
         public static string Log(Action action)
         {
@@ -69,7 +81,16 @@ namespace ZenneLia.Spark.Plugin.Tests
             return log.ToString();
         }
 
+        public static int Count(string log, string text) => log.Split(new[] { text }, StringSplitOptions.None).Length - 1;
+
         private static DeviceSetting Copy(DeviceSetting setting) =>
             (DeviceSetting)typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(setting, null);
+    }
+
+    internal sealed class Product : IProduct
+    {
+        public Guid Id { get; } = Guid.NewGuid();
+
+        public string MeasuringUnitName { get; set; }
     }
 }

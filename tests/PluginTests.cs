@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Resto.Front.Api.Data.Device.Settings;
 using Xunit;
 
 namespace ZenneLia.Spark.Plugin.Tests
@@ -24,6 +26,22 @@ namespace ZenneLia.Spark.Plugin.Tests
             Assert.Contains("WARN No licence for the plug-in module: cash register factory 'СПАРК-130-Ф'", log.ToString());
             Assert.Contains("asked the front to shut it down", log.ToString());
             Assert.DoesNotContain("successfully registered", log.ToString());
+        }
+
+        [Fact]
+        public void J2_FactoryOffersItsSettingsAndCreatesRegisters()
+        {
+            var factory = new Spark130CashRegisterFactory();
+            var settings = (CashRegisterSettings)factory.DefaultDeviceSettings;
+
+            Assert.Equal("СПАРК-130-Ф", factory.CodeName);
+            Assert.Equal(new[] { "SparkServicePort", "SparkLibResponseLength", "PrintReportOnOpenShift", "CorrectionAddress",
+                    "CorrectionPlace", "PrintTableNumber", "PrintOrderNumber", "UseDummySparkService", "DoNotPrint" },
+                settings.Settings.Select(s => s.Name));
+            Assert.Equal(42, settings.Font0Width.Value);
+            Assert.Equal("6", settings.FiscalRegisterTaxItems.Single(t => !t.IsTaxable).TaxId);
+            Assert.Equal("СПАРК-130-Ф", factory.Create(Guid.NewGuid(), settings).DeviceName);
+            Assert.Throws<ArgumentNullException>(() => factory.Create(Guid.NewGuid(), null));
         }
     }
 }
