@@ -69,10 +69,11 @@ static void decode(const char *s, size_t n, char *buf, size_t size)
     buf[k] = 0;
 }
 
-/* Text of the first element <name>; 1 when found. */
+/* Text of the first element <name> (empty when missing); 1 when found. */
 static int elem(const char *xml, const char *name, char *buf, size_t size)
 {
     size_t n = strlen(name);
+    buf[0] = 0;
     for (const char *p = strchr(xml, '<'); p; p = strchr(p + 1, '<')) {
         if (strncmp(p + 1, name, n) || !p[1 + n] || !strchr(" />", p[1 + n])) continue;
         const char *s = strchr(p, '>'), *e;
@@ -85,11 +86,12 @@ static int elem(const char *xml, const char *name, char *buf, size_t size)
     return 0;
 }
 
-/* Value of the root's attribute name; 1 when found. */
+/* Value of the root's attribute name (empty when missing); 1 when found. */
 static int attr(const char *xml, const char *name, char *buf, size_t size)
 {
     const char *end = strchr(xml, '>');
     size_t n = strlen(name);
+    buf[0] = 0;
     for (const char *p = xml; end && (p = strstr(p, name)) && p < end; p += n)
         if (p[-1] == ' ' && p[n] == '=' && p[n + 1] == '"') {
             const char *s = p + n + 2, *e = strchr(s, '"');
@@ -217,7 +219,7 @@ static int run(Reg *r, const char *root, const char *xml, int *kktrc)
     } else if (IS("CntrlCdrw")) {
         ATTR(" DRAWER=\"%d\"", r->drawer_open ? 0 : 1);
     } else if (IS("SetCashier")) {
-        if (!attr(xml, "p1021", r->cashier, sizeof r->cashier)) r->cashier[0] = 0;
+        attr(xml, "p1021", r->cashier, sizeof r->cashier);
     } else if (IS("Setup")) {
         BUSY();
         r->round = (int)num(xml, "Round", 0, 1, r->round);
