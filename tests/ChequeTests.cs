@@ -205,28 +205,15 @@ namespace ZenneLia.Spark.Plugin.Tests
         [Fact]
         public void PrinterErrorAfterFiscalizingAsksAndReprintsWhenThePaperIsBack()
         {
-            var front = new Front();
-            var register = Front.Start();
-            register.DoOpenSession(Front.Cashier, null, front);
-            front.Answer = message =>
-            {
-                Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", null);
-                return true;
-            };
-            Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", "1");
-            try
-            {
-                var log = Front.Log(() =>
-                    Assert.True(register.DoCheque(Front.Cheque(100m, 0m, Front.Sale("Чай", 50m, 2, 100m)), front).Success));
-                Assert.StartsWith("Нет бумаги в принтере", front.LastPopup);
-                Assert.Contains("Фиск. документ №2 оформлен", front.LastPopup);
-                Assert.Contains("<FCh RC=\"0\" KKTRC=\"500\"", log);
-                Assert.Contains("<Print RC=\"0\" KKTRC=\"0\"", log);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", null);
-            }
+            var front = new Front { Answer = message => { Front.PaperBack(); return true; } };
+            var register = Front.Open();
+            string log = null;
+            Front.WithoutPaper(() => log = Front.Log(() =>
+                Assert.True(register.DoCheque(Front.Cheque(100m, 0m, Front.Sale("Чай", 50m, 2, 100m)), front).Success)));
+            Assert.StartsWith("Нет бумаги в принтере", front.LastPopup);
+            Assert.Contains("Фиск. документ №2 оформлен", front.LastPopup);
+            Assert.Contains("<FCh RC=\"0\" KKTRC=\"500\"", log);
+            Assert.Contains("<Print RC=\"0\" KKTRC=\"0\"", log);
         }
     }
 }

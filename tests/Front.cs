@@ -40,7 +40,8 @@ namespace ZenneLia.Spark.Plugin.Tests
         public static CashRegisterSettings Set(CashRegisterSettings settings, string name, object value)
         {
             var setting = settings.Settings.First(s => s.Name == name);
-            setting.GetType().GetProperty("Value").SetValue(setting, Convert.ChangeType(value, setting.GetType().GetProperty("Value").PropertyType));
+            var property = setting.GetType().GetProperty("Value");
+            property.SetValue(setting, Convert.ChangeType(value, property.PropertyType));
             return settings;
         }
 
@@ -80,6 +81,16 @@ namespace ZenneLia.Spark.Plugin.Tests
             finally { Console.SetOut(console); }
             return log.ToString();
         }
+
+        /// <summary>Runs the action while the register's printer has no paper.</summary>
+        public static void WithoutPaper(Action action)
+        {
+            Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", "1");
+            try { action(); }
+            finally { PaperBack(); }
+        }
+
+        public static void PaperBack() => Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", null);
 
         public static int Count(string log, string text) => log.Split(new[] { text }, StringSplitOptions.None).Length - 1;
 

@@ -54,16 +54,8 @@ namespace ZenneLia.Spark.Plugin.Tests
         public void ZReportWithTheShiftClosedReprintsTheReportLeftUnprinted()
         {
             var register = Front.Open();
-            Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", "1");
-            try
-            {
-                var error = Assert.Throws<DeviceException>(() => register.DoZReport(Front.Cashier, null, false, _front));
-                Assert.Equal("Нет бумаги в принтере", error.Message);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("SPARKLIB_NO_PAPER", null);
-            }
+            Front.WithoutPaper(() => Assert.Equal("Нет бумаги в принтере",
+                Assert.Throws<DeviceException>(() => register.DoZReport(Front.Cashier, null, false, _front)).Message));
             Assert.Equal(0, SessionStatus(register));
 
             var reprint = Front.Log(() => register.DoZReport(Front.Cashier, null, false, _front));
