@@ -29,7 +29,7 @@ typedef struct {
     int shift, shift_open;
     int round, line, cut, drawer_open;
     int doc, op, print, paid_stage, items;
-    long long total, due;
+    long long total;
     char text[16384];
     Doc *docs;
     int fd, selected, unprinted;                   /* FD counter, FD chosen by GetFDocFull, last print failed */
@@ -142,7 +142,7 @@ static void begin(Reg *r, int doc)
 {
     r->doc = doc;
     r->items = 0;
-    r->total = r->due = 0;
+    r->total = 0;
     r->paid_stage = 0;
     r->text[0] = 0;
 }
@@ -178,9 +178,11 @@ static void cheque_answer(Doc *d, int fd)
          stamp(d->when, "%d.%m.%Y"), stamp(d->when, "%H:%M"), d->sum);
 }
 
-static long long round_unit(int round)
+/* The open cheque's total, rounded down as the check setting Round says (10, 50 kopecks, a rouble). */
+static long long rounded_total(const Reg *r)
 {
-    return round == 1 ? 10 : round == 2 ? 50 : round == 3 ? 100 : 1;
+    long long unit = r->round == 1 ? 10 : r->round == 2 ? 50 : r->round == 3 ? 100 : 1;
+    return r->total - r->total % unit;
 }
 
 /* Runs one command on register r; returns RC and sets *kktrc. */
@@ -315,7 +317,7 @@ static int run(Reg *r, const char *root, const char *xml, int *kktrc)
         if (elem(xml, "p1162", s, sizeof s)) LINE("   [М] %s", s);
     } else if (IS("Total")) {
         if (r->doc != CHEQUE) return 33;
-        long long due = r->total - r->total % round_unit(r->round);
+        long long due = rounded_total(r);
         ELEM("<Npr>%d</Npr><Sum>%lld</Sum><RoundSum>%lld</RoundSum><Discount>%lld</Discount>",
              r->items, r->total, due, r->total - due);
     } else if (IS("ECh") || IS("ECorB")) {
@@ -325,25 +327,26 @@ static int run(Reg *r, const char *root, const char *xml, int *kktrc)
         long long pay[5], paid = 0;
         if (corr ? r->doc != CORRECTION : r->doc != CHEQUE || r->paid_stage) return corr ? 39 : 33;
         if (!corr && !r->items) return 42;
-        r->due = corr ? r->total : r->total - r->total % round_unit(r->round);
+        long long due = corr ? r->total : rounded_total(r);
         for (int i = 0; i < 5; i++) paid += pay[i] = num(xml, tags[i], 0, 1, 0);
-        if (paid < r->due) return 121;
-        if (r->due != r->total) LINE("ОКРУГЛЕНИЕ %s", money(r->due - r->total));
-        LINE("ИТОГ %s", money(corr && !r->items ? paid : r->due));
+        if (paid < due) return 121;
+        if (due != r->total) LINE("ОКРУГЛЕНИЕ %s", money(due - r->total));
+        LINE("ИТОГ %s", money(corr && !r->items ? paid : due));
         for (int i = 0; i < 5; i++)
             if (pay[i]) LINE("%s %s", names[i], money(pay[i]));
-        if (paid > r->due && pay[0] >= paid - r->due && r->items) LINE("СДАЧА %s", money(paid - r->due));
+        if (paid > due && pay[0] >= paid - due && r->items) LINE("СДАЧА %s", money(paid - due));
         if (corr) {
-            *kktrc = fiscalize(r, FISCAL_CORRECTION, r->print, r->items ? r->due : paid, 0);
+            *kktrc = fiscalize(r, FISCAL_CORRECTION, r->print, r->items ? due : paid, 0);
             fiscal_attrs(r);
         } else r->paid_stage = 1;
     } else if (IS("CCh")) {
         if (r->doc != CHEQUE) return 33;
         if (!r->items) return 42;
         if (!r->paid_stage) return 121;
-        if (r->op == 1) { r->inc_count++; r->inc_total += r->due; }
-        if (r->op == 2) { r->ref_count++; r->ref_total += r->due; }
-        fiscalize(r, FISCAL_CHEQUE, 0, r->due, r->inc_count + r->ref_count);
+        long long due = rounded_total(r);
+        if (r->op == 1) { r->inc_count++; r->inc_total += due; }
+        if (r->op == 2) { r->ref_count++; r->ref_total += due; }
+        fiscalize(r, FISCAL_CHEQUE, 0, due, r->inc_count + r->ref_count);
         cheque_answer(&r->docs[r->fd - 1], r->fd);
     } else if (IS("FCh") || IS("Print")) {
         int fd = IS("Print") && r->selected ? r->selected : r->fd;
