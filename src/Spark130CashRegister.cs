@@ -302,7 +302,7 @@ namespace ZenneLia.Spark.Plugin
                         res.Success = false;
                         res.Message = message;
 
-                        retry = viewManager.ShowYesNoPopup("Ошибка печати ФД", message + " + \n\nРаспечатать чек?");
+                        retry = viewManager.ShowYesNoPopup("Ошибка печати ФД", message + "\n\nРаспечатать чек?");
                         if (!retry) return res;
                     }
                 }

@@ -212,6 +212,7 @@ namespace ZenneLia.Spark.Plugin.Tests
                 Assert.True(register.DoCheque(Front.Cheque(100m, 0m, Front.Sale("Чай", 50m, 2, 100m)), front).Success)));
             Assert.StartsWith("Нет бумаги в принтере", front.LastPopup);
             Assert.Contains("Фиск. документ №2 оформлен", front.LastPopup);
+            Assert.EndsWith("распечатайте чек.\n\nРаспечатать чек?", front.LastPopup);
             Assert.Contains("<FCh RC=\"0\" KKTRC=\"500\"", log);
             Assert.Contains("<Print RC=\"0\" KKTRC=\"0\"", log);
         }
