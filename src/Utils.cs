@@ -78,10 +78,8 @@ namespace ZenneLia.Spark.Plugin
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw new FormatException("Неверная hex-строка: [" + hexString + "]", ex);
             }
-
-
-            return string.Empty;
         }
     }
 }
