@@ -45,7 +45,7 @@ namespace ZenneLia.Spark.Plugin
 
         EChResult ECh(EChCommand command);
 
-        CChResult ССh();
+        CChResult CCh();
 
         FChResult FCh();
 

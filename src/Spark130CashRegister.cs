@@ -254,7 +254,7 @@ namespace ZenneLia.Spark.Plugin
                 if (!string.IsNullOrEmpty(chequeTask.TextAfterCheque))
                     PrintTextInternal(chequeTask.TextAfterCheque, true);
 
-                fn = _spark.ССh().Fd;
+                fn = _spark.CCh().Fd;
             }
             catch (Exception ex)
             {

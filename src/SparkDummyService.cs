@@ -210,7 +210,7 @@ namespace ZenneLia.Spark.Plugin
 		/// Выполнить команду CCh.
 		/// </summary>
 		/// <returns>Результат выполнения.</returns>
-		public SparkCommands.CChResult ССh()
+		public SparkCommands.CChResult CCh()
 		{
 			LogInfo();
 			return new SparkCommands.CChResult();

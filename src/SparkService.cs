@@ -166,7 +166,7 @@ namespace ZenneLia.Spark.Plugin
             return Request<EChCommand, EChResult>(command);
         }
 
-        public CChResult ССh()
+        public CChResult CCh()
         {
             var command = new CChCommand();
             return Request<CChCommand, CChResult>(command);
