@@ -116,19 +116,19 @@ namespace ZenneLia.Spark.Plugin
             }
             if (chequeTask.IsCancellation) { throw new DeviceException("Чек аннулирования не поддерживается"); }
 
-            RParamCheckResult fnStatus = _spark.RParamCheck();
+            RParamCheckResult checkParams = _spark.RParamCheck();
             if (chequeTask.RoundSum.HasValue && chequeTask.RoundSum != 0)
             {
                 // Округление копеек
                 if (chequeTask.RoundSum != chequeTask.ResultSum % 1) throw new DeviceException("Частичное округление копеек не поддерживается");
-                if (fnStatus.Round != RoundingType.RoundToRub) _spark.Setup(RoundingType.RoundToRub);
+                if (checkParams.Round != RoundingType.RoundToRub) _spark.Setup(RoundingType.RoundToRub);
             }
             else
             {
-                if (fnStatus.Round != RoundingType.NoRounding) _spark.Setup(RoundingType.NoRounding);
+                if (checkParams.Round != RoundingType.NoRounding) _spark.Setup(RoundingType.NoRounding);
             }
 
-            uint fn;
+            uint fd;
             try
             {
                 if (_spark.GetDocStat().DStat == 0) _spark.CancelFD();
@@ -236,25 +236,25 @@ namespace ZenneLia.Spark.Plugin
                             _spark.AddTXT($"Надбавка {sale.IncreaseSum}", "0000");
                     }
 
-                var requiredCashless = chequeTask.CashPayment;
+                var cashSum = chequeTask.CashPayment;
                 decimal cardSum = 0;
                 if (chequeTask.CardPayments.Count > 0)
                 {
                     cardSum = chequeTask.CardPayments.Sum(p => p.Sum);
                 }
-                var convCmd = new EChCommand(ToPennies(requiredCashless), ToPennies(cardSum), "")
+                var eChCommand = new EChCommand(ToPennies(cashSum), ToPennies(cardSum), "")
                 {
                     P1215 = ToPennies(chequeTask.PrepaymentSum),
                     P1216 = ToPennies(chequeTask.CreditSum),
                     P1217 = ToPennies(chequeTask.ConsiderationSum)
                 };
 
-                _spark.ECh(convCmd);
+                _spark.ECh(eChCommand);
 
                 if (!string.IsNullOrEmpty(chequeTask.TextAfterCheque))
                     PrintTextInternal(chequeTask.TextAfterCheque, true);
 
-                fn = _spark.CCh().Fd;
+                fd = _spark.CCh().Fd;
             }
             catch (Exception ex)
             {
@@ -288,14 +288,14 @@ namespace ZenneLia.Spark.Plugin
                     {
                         LogException(ex);
 
-                        if (ex is KktRcErrorException khtErrorException
-                            && khtErrorException.Kktrc >= 500
-                            && khtErrorException.Kktrc <= 600)
+                        if (ex is KktRcErrorException kktErrorException
+                            && kktErrorException.Kktrc >= 500
+                            && kktErrorException.Kktrc <= 600)
                         {
                             isFdPrinting = true;
                         }
                         string message = $"{ex.Message}\n\n" +
-                                         $"Фиск. документ №{fn} оформлен и сохранен в ФН.\n" +
+                                         $"Фиск. документ №{fd} оформлен и сохранен в ФН.\n" +
                                          $"Устраните проблему и снова распечатайте чек.";
 
                         var res = GetCashRegisterData();
@@ -364,12 +364,12 @@ namespace ZenneLia.Spark.Plugin
                     totalSum = difference;
                 }
 
-                int openShift = (int) shState.Shift;
-                var organizationName = fnParameters.P1013;
+                int shiftNumber = (int) shState.Shift;
+                var serialNumber = fnParameters.P1013;
                 var countSaleChecks = prevShState.Income?.Count != null ? (int?) prevShState.Income?.Count : new int?();
                 var documentNumber = (int)docStat.N;
                 var documentDateTime = st.Dt;
-                return new CashRegisterResult(noSaleSum, totalSum, openShift, organizationName, documentNumber,
+                return new CashRegisterResult(noSaleSum, totalSum, shiftNumber, serialNumber, documentNumber,
                     countSaleChecks, null, documentDateTime);
             }
             catch (Exception ex)
@@ -755,11 +755,11 @@ namespace ZenneLia.Spark.Plugin
             {
                 if (execute.Name == "PrintLastFdCommand")
                 {
-                    var getFdStatus = _spark.GetFNSt();
-                    var res = _spark.GetFDocFull(getFdStatus.Fdn);
+                    var fnStatus = _spark.GetFNSt();
+                    var res = _spark.GetFDocFull(fnStatus.Fdn);
                     _spark.Print();
                     LogInfo("DirectIo PrintLastFdCommand Ok");
-                    return new DirectIoResult(new Document(), $"Фискальный документ {getFdStatus.Fdn} напечатан.");
+                    return new DirectIoResult(new Document(), $"Фискальный документ {fnStatus.Fdn} напечатан.");
                 }
 
                 if (execute.Name == "GetTimeCommand")
@@ -812,15 +812,15 @@ namespace ZenneLia.Spark.Plugin
                     if (String.IsNullOrEmpty(vat.TaxId) || vat.TaxableSum == 0) continue;
                     LogInfo($"{vat}; taxId: {vat.TaxId}", false);
 
-                    var s = ToPennies(vat.TaxableSum);
-                    var su = ToPennies(vat.TaxableSum);
+                    var price = ToPennies(vat.TaxableSum);
+                    var sum = ToPennies(vat.TaxableSum);
                     var taxId = Convert.ToUInt32(vat.TaxId);
 
                     var taxFromSettings = Settings.FiscalRegisterTaxItems.FirstOrDefault(t => t.TaxId == vat.TaxId);
 
                     if (taxFromSettings != null)
                     {
-                        var addItemCommand = new AddItemCommand("Коррекция " + taxFromSettings.TaxName, "шт.", 1, s, su, taxId);                            
+                        var addItemCommand = new AddItemCommand("Коррекция " + taxFromSettings.TaxName, "шт.", 1, price, sum, taxId);                            
                         _spark.AddItem(addItemCommand);
                     }
                 }

@@ -320,8 +320,8 @@ namespace ZenneLia.Spark.Plugin
             where TResult : CommandResultBase, new()
         {
             var initializeNeed = false;
-            var reinitalized = false;
-            const int sleedMilliseconds = 300;
+            var reinitialized = false;
+            const int sleepMilliseconds = 300;
             const int maxRetryCount = 5;
 
             var retryCount = 0;
@@ -335,7 +335,7 @@ namespace ZenneLia.Spark.Plugin
                     if (initializeNeed)
                     {
                         Initialize();
-                        reinitalized = true;
+                        reinitialized = true;
                     }
 
                     var xmlCommand = Utils.SerializeXml(command);
@@ -388,13 +388,13 @@ namespace ZenneLia.Spark.Plugin
 
                     var retryToReinit = e is SparkLibException;
 
-                    if (e is SparkLibException && !reinitalized)
+                    if (e is SparkLibException && !reinitialized)
                         initializeNeed = true;
 
                     if (retryCount == maxRetryCount || !retryToReinit)
                         throw;
 
-                    Thread.Sleep((int) (sleedMilliseconds * Math.Pow(2, retryCount - 1)));
+                    Thread.Sleep((int) (sleepMilliseconds * Math.Pow(2, retryCount - 1)));
                     continue;
                 }
 
