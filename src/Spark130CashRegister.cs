@@ -131,7 +131,7 @@ namespace ZenneLia.Spark.Plugin
             uint fd;
             try
             {
-                if (_spark.GetDocStat().DStat == 0) _spark.CancelFD();
+                if (_spark.GetDocStat().DStat == DocumentStatus.Open) _spark.CancelFD();
 
                 _spark.SetCashier(chequeTask.CashierName, chequeTask.CashierTaxpayerId);
 
@@ -388,7 +388,7 @@ namespace ZenneLia.Spark.Plugin
                 _spark.SetCashier(cashierName, cashierTaxpayerId);
                 var st = _spark.GetShStat(0);
 
-                if (st.State == 1 || st.State == 9) _spark.CloseShift(MustPrint);
+                if ((ShStatState)st.State == ShStatState.ShiftIsOpen || (ShStatState)st.State == ShStatState.ShiftExceeded) _spark.CloseShift(MustPrint);
                 else if (_spark.GetPrnSt().Previous != 0) _spark.Print();
             }
             catch (Exception ex)
@@ -428,7 +428,7 @@ namespace ZenneLia.Spark.Plugin
                     if (field == CashRegisterStatusField.SessionStatus)
                     {
                         var st = _spark.GetShStat(0);
-                        result.SessionStatus = st.State == 9 ? 2 : (int) st.State;
+                        result.SessionStatus = (ShStatState)st.State == ShStatState.ShiftExceeded ? 2 : (int) st.State;
                     }
 
                     if (field == CashRegisterStatusField.OfdOrgName || field == CashRegisterStatusField.OfdSalesAddress || field == CashRegisterStatusField.OfdKkmRegistrationNumber)
@@ -523,13 +523,13 @@ namespace ZenneLia.Spark.Plugin
                 {
                     // Откатываем документ если он был не закрыт.
                     var docStat = _spark.GetDocStat();
-                    if (docStat.DStat == 0) _spark.CancelFD();
+                    if (docStat.DStat == DocumentStatus.Open) _spark.CancelFD();
                 }
 
                 if (!MustPrint) return;
                 List<string> skipPatterns = new List<string> { @"^<bell", @"^<logo" };
                 string[] lines = text.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
-                if (!isFiscal && lines.Length > 0 && _spark.GetShStat(0).State != 1)
+                if (!isFiscal && lines.Length > 0 && (ShStatState)_spark.GetShStat(0).State != ShStatState.ShiftIsOpen)
                     throw new DeviceException("Не открыта смена");
 
                 foreach (var line in lines)
@@ -663,7 +663,7 @@ namespace ZenneLia.Spark.Plugin
             try
             {
                 var st = _spark.GetShStat(0);
-                if (st.State == 1 || st.State == 9) return;
+                if ((ShStatState)st.State == ShStatState.ShiftIsOpen || (ShStatState)st.State == ShStatState.ShiftExceeded) return;
                 _spark.SetCashier(cashierName, cashierTaxpayerId);
                 var printReport = Settings.PrintReportOnOpenShift.Value;
                 _spark.OpenShift(printReport && MustPrint);
@@ -788,7 +788,7 @@ namespace ZenneLia.Spark.Plugin
             LogInfo($"Correction: {task}");
             try
             {
-                if (_spark.GetDocStat().DStat == 0) _spark.CancelFD();
+                if (_spark.GetDocStat().DStat == DocumentStatus.Open) _spark.CancelFD();
 
                 _spark.SetCashier(task.CashierName, task.CashierTaxpayerId);
 
