@@ -24,7 +24,7 @@ namespace ZenneLia.Spark.Plugin
     {
         const string DeviceFriendlyName = "СПАРК-130-Ф";
 
-        Resto.Front.Api.Data.Device.Settings.CashRegisterSettings _cashRegisterSettings;
+        CashRegisterSettings _cashRegisterSettings;
 
         Spark130Settings Settings { get { return new Spark130Settings(_cashRegisterSettings); } }
 
@@ -41,7 +41,7 @@ namespace ZenneLia.Spark.Plugin
             return null;
         }
 
-        public Spark130CashRegister(Guid deviceId, Resto.Front.Api.Data.Device.Settings.CashRegisterSettings cashRegisterSettings)
+        public Spark130CashRegister(Guid deviceId, CashRegisterSettings cashRegisterSettings)
         {
             DeviceId = deviceId;
             _cashRegisterSettings = cashRegisterSettings;
@@ -356,17 +356,13 @@ namespace ZenneLia.Spark.Plugin
 
                 if (refund?.Total?.Gt != null)
                 {
-                    var incomeSum = totalSum;
                     var refundSum = FromPennies(prevShState.Refund?.Total?.Gt);
-                    var difference = incomeSum != null && refundSum != null
-                        ? (decimal?) (incomeSum.GetValueOrDefault() - refundSum.GetValueOrDefault())
-                        : new decimal?();
-                    totalSum = difference;
+                    totalSum -= refundSum;
                 }
 
                 int shiftNumber = (int) shState.Shift;
                 var serialNumber = fnParameters.P1013;
-                var countSaleChecks = prevShState.Income?.Count != null ? (int?) prevShState.Income?.Count : new int?();
+                var countSaleChecks = (int?) prevShState.Income?.Count;
                 var documentNumber = (int)docStat.N;
                 var documentDateTime = st.Dt;
                 return new CashRegisterResult(noSaleSum, totalSum, shiftNumber, serialNumber, documentNumber,
@@ -756,7 +752,7 @@ namespace ZenneLia.Spark.Plugin
                 if (execute.Name == "PrintLastFdCommand")
                 {
                     var fnStatus = _spark.GetFNSt();
-                    var res = _spark.GetFDocFull(fnStatus.Fdn);
+                    _spark.GetFDocFull(fnStatus.Fdn);
                     _spark.Print();
                     LogInfo("DirectIo PrintLastFdCommand Ok");
                     return new DirectIoResult(new Document(), $"Фискальный документ {fnStatus.Fdn} напечатан.");
@@ -825,10 +821,10 @@ namespace ZenneLia.Spark.Plugin
                     }
                 }
 
-                var eCorBCommand = new ECorBCommand((decimal)ToPennies(task.CashSum), (decimal)ToPennies(task.NonCashSum))
+                var eCorBCommand = new ECorBCommand(ToPennies(task.CashSum), ToPennies(task.NonCashSum))
                 {
-                    P1215 = (decimal)ToPennies(task.PrepaymentSum), P1216 = (decimal)ToPennies(task.CreditSum),
-                    P1217 = (decimal)ToPennies(task.ConsiderationSum)
+                    P1215 = ToPennies(task.PrepaymentSum), P1216 = ToPennies(task.CreditSum),
+                    P1217 = ToPennies(task.ConsiderationSum)
                 };
 
                 _spark.ECorB(eCorBCommand);
